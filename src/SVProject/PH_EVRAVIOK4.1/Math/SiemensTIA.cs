@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Kernel;
 using Kernel.Alarm;
@@ -24,6 +25,7 @@ namespace SmartView.CustomLogic
         private static bool IsRunningWeb;
         private IButton m_Button16;
         private ILabel m_Label8;
+        private Dictionary<string, ScriptTagWrapper> m_ScreenTags = new Dictionary<string, ScriptTagWrapper>();
         #region IDocumentLogic Members
 
         public IGDocumentWrapper Document
@@ -149,10 +151,15 @@ namespace SmartView.CustomLogic
 
         public void setScreenTag(string varName, ScriptTagWrapper tag)
         {
+            OnScreenTagChanging(varName);
+            m_ScreenTags[varName] = tag;
+            OnScreenTagChanged(varName);
         }
         public ScriptTagWrapper getScreenTag(string varName)
         {
-            return null;
+            ScriptTagWrapper tag;
+            m_ScreenTags.TryGetValue(varName, out tag);
+            return tag;
         }
         /// <summary>
         /// Gets the value of a screen tag at definition time. Some screen tags are only available at runtime and will return null when the document has not been opened. 
