@@ -173,7 +173,7 @@ namespace SmartView.CustomLogic
                 string[] strArrParams = { screenTagExpr };
                 if (screenTagExpr.Contains('.')) strArrParams = screenTagExpr.Split('.');
 
-                string strName = getScreenTag(strArrParams[0].Replace('#'.ToString(),""))._Name.Split('/').Last();
+                string strName = getScreenTag(strArrParams[0].Replace("#",""))._Name.Split('/').Last();
 
                 if (strArrParams.Length > 1)
                 {
