@@ -212,7 +212,7 @@ namespace Graphics
             oDocument.TitleId = (string)oScreen.Attribute("Title");
             foreach (XElement oElement in oScreen.Elements())
             {
-                GObject oObject = oElement.Name == "Button" ? (GObject)new Button() : new Label();
+                GObject oObject = oElement.Name == "Button" ? new Button() : new Label();
                 oObject.Name = (string)oElement.Attribute("Name");
                 oObject.TextId = (string)oElement.Attribute("Text");
                 oObject.MouseUp = (string)oElement.Attribute("MouseUp");
